@@ -1,0 +1,12 @@
+namespace VELRORA
+{
+    using System.Web.Mvc;
+
+    public class FilterConfig
+    {
+        public static void RegisterGlobalFilters(GlobalFilterCollection filters)
+        {
+            filters.Add(new HandleErrorAttribute());
+        }
+    }
+}

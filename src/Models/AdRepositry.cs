@@ -1,0 +1,142 @@
+namespace VELRORA.Models
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Web;
+
+    public class AdRepositry : IAd
+    {
+        public List<Ad> getAllAds()
+        {
+
+            Database1Entities1 d = new Database1Entities1();
+            return ((from note in d.Ads select note).ToList());
+
+        }
+
+        public List<Ad> getAdsOfAUser(int id)
+        {
+            Database1Entities1 d = new Database1Entities1();
+            var ads = (from note in d.Ads where note.Uid == id select note).ToList();
+           
+            return ads;
+            
+        }
+
+
+        public void saveAd(Ad d)
+        {
+
+            Database1Entities1 a = new Database1Entities1();
+            a.Ads.Add(d);
+
+            a.SaveChanges();
+
+        }
+
+        public int getCurrentAdId()
+        {
+            Database1Entities1 d = new Database1Entities1();
+            var q = d.Ads.Select(x => x.Id);
+            var j = 0;
+            foreach (var i in q)
+            {
+                j = i;
+            }
+            j++;
+
+
+            return j;
+        }
+
+        public Ad selectAd(int id)
+        {
+            Database1Entities1 d = new Database1Entities1();
+            Ad ad = d.Ads.Find(id);
+
+            
+            return ad;
+        }
+        public void updatAd(Ad a)
+        {
+            Database1Entities1 d = new Database1Entities1();
+
+            d.Entry(a).State = System.Data.EntityState.Modified;
+            d.SaveChanges();
+
+
+
+        }
+
+        public List<Ad> searchOnCategory(string ca)
+        {
+            Database1Entities1 d = new Database1Entities1();
+
+
+            var categoryValue = d.Ads.Where(a => a.Category.Equals(ca)).Select(a => a).ToList();
+
+            return categoryValue;
+
+        }
+        public List<Ad> searchOnName(string ca)
+        {
+            Database1Entities1 d = new Database1Entities1();
+
+
+            var titleValue = d.Ads.Where(a => a.Title.Equals(ca)).Select(a => a).ToList();
+
+            return titleValue;
+
+        }
+
+
+        public string[] getAllTitle()
+        {
+
+            Database1Entities1 d = new Database1Entities1();
+
+            var titleValue = d.Ads.Select(a => new { a.Title }).ToList();
+            string[] title = new string[titleValue.Count];
+            int i = 0;
+            foreach (var o in titleValue)
+            {
+                title[i]= o.Title;
+                i++;
+
+            }
+            return title;
+        }
+
+
+        public Ad getAd(int id)
+        {
+            Database1Entities1 d = new Database1Entities1();
+            Ad ad= d.Ads.Find(id);
+            return ad;
+        }
+
+
+        public void removeAd(int id)
+        {
+            Database1Entities1 d = new Database1Entities1();
+
+            Ad ad = d.Ads.Find(id);
+
+            d.Ads.Remove(ad);
+            d.SaveChanges();
+        }
+
+        public List<Ad> searchByTitle(string ca)
+        {
+            Database1Entities1 d = new Database1Entities1();
+
+
+            var titleValue = d.Ads.Where(a => a.Title.Equals(ca)).Select(a => a).ToList();
+
+            return titleValue;
+
+        }
+
+    }
+}

@@ -1,0 +1,31 @@
+namespace VELRORA
+{
+    using System;
+    using System.Web;
+    using System.Web.Mvc;
+    using System.Web.Routing;
+
+    public class RouteConfig
+    {
+        public static void RegisterRoutes(RouteCollection routes)
+        {
+            routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+
+            routes.MapRoute(
+               name: "Default",
+               url: "{controller}/{action}/{id}",
+               defaults: new { controller = "Home", action = "Index", id = UrlParameter.Optional }
+               
+            );
+
+            routes.MapRoute(
+               name: "About",
+               url: "{controller}/{action}/{id}",
+               defaults: new { controller = "About", action = "About", id = UrlParameter.Optional }
+
+            );
+
+
+        }
+    }
+}
