@@ -87,7 +87,7 @@ namespace VELRORA.Controllers
                         System.Web.HttpPostedFileBase file = Request.Files[i];
 
                         imagePath ="\\Files\\"+currentId+file.FileName;
-                        file.SaveAs(Server.MapPath("~\\Files\\" + currentId + file.FileName));
+                        file.SaveAs(Server.MapPath("~/Files/" + currentId + file.FileName));
                     }
                     int x = int.Parse(Session["UserId"].ToString());
                     d.Image = imagePath;
@@ -99,7 +99,7 @@ namespace VELRORA.Controllers
                 }
             else
             {
-                return View("Addpost");
+                return View("AddPost");
             }
 
 
@@ -110,7 +110,7 @@ namespace VELRORA.Controllers
 
             if (Session["UserName"] != null)
             {
-                return View();
+                return View("AddPost");
             }
 
             else
@@ -228,8 +228,7 @@ namespace VELRORA.Controllers
         [HttpPost]
         public ActionResult Back()
         {
-            Database1Entities1 d = new Database1Entities1();
-            return View("AfterLoginIndex", d.Ads.Where(g => g.Uid == 1).Select(a => a).ToList());
+            return View("AfterLoginIndex", a.getAdsOfAUser(int.Parse(Session["UserId"].ToString())));
         }
 
 

@@ -19,7 +19,7 @@ namespace VELRORA.Models
         public string Description { get; set; }
 
 
-        [RegularExpression("0-9")]
+        [RegularExpression("[0-9]+")]
         public string Price { get; set; }
 
 

@@ -62,7 +62,7 @@ namespace VELRORA.Models
         {
             Database1Entities1 d = new Database1Entities1();
 
-            d.Entry(a).State = System.Data.EntityState.Modified;
+            d.Entry(a).State = System.Data.Entity.EntityState.Modified;
             d.SaveChanges();
 
 

@@ -1,0 +1,12 @@
+CREATE TABLE Users (Id INTEGER PRIMARY KEY AUTOINCREMENT, UserName TEXT NOT NULL, Passward TEXT NOT NULL);
+CREATE TABLE Admins (Id INTEGER PRIMARY KEY AUTOINCREMENT, UserName TEXT NOT NULL, Passward TEXT NOT NULL);
+CREATE TABLE Ads (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    Category TEXT,
+    Title TEXT,
+    Description TEXT,
+    Price TEXT,
+    Image TEXT,
+    Uid INTEGER REFERENCES Users (Id)
+);
+INSERT INTO Admins (UserName, Passward) VALUES ('admin', 'velrora-admin');
