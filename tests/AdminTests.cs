@@ -37,6 +37,7 @@ namespace VELRORA.Tests
 
             LogIn("velrora-admin");
             string id = Regex.Match(admin.Get("/Admin/User"), "<td>(\\d+)</td>\\s*<td>" + name + "</td>").Groups[1].Value;
+            Assert.Contains("You must Login First", new Browser().Post("/Admin/Delete/" + id));
             string page = admin.Post("/Admin/Delete/" + id);
             Assert.Contains("<td>seller</td>", page);
             Assert.DoesNotContain(name, page);
@@ -49,6 +50,7 @@ namespace VELRORA.Tests
             var user = new Browser();
             string title = user.SignUpAndPostAd();
 
+            Assert.Contains("You must Login First", admin.Post("/Admin/DeletePost/" + user.AdId(title)));
             LogIn("velrora-admin");
             Assert.Contains(title, admin.Get("/Admin/Posts"));
             string page = admin.Post("/Admin/DeletePost/" + user.AdId(title));

@@ -32,14 +32,14 @@ namespace VELRORA.Tests
             return Read(Send(path, new FormUrlEncodedContent(pairs)));
         }
 
-        public string PostAd(string title, string price = "120", string category = "Phones")
+        public string PostAd(string title, string price = "120", string category = "Phones", string fileName = "pic.png")
         {
             var form = new MultipartFormDataContent();
             form.Add(new StringContent(category), "Category");
             form.Add(new StringContent(title), "Title");
             form.Add(new StringContent("Described well enough"), "Description");
             form.Add(new StringContent(price), "Price");
-            form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "Image", "pic.png");
+            form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "Image", fileName);
             return Read(Send("/Home/SaveAd", form));
         }
 

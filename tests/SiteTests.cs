@@ -1,7 +1,9 @@
 namespace VELRORA.Tests
 {
     using System;
+    using System.Collections.Generic;
     using System.Net;
+    using System.Net.Http;
     using System.Text.RegularExpressions;
     using Xunit;
 
@@ -27,6 +29,8 @@ namespace VELRORA.Tests
             string name = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
             browser.Post("/SignUp/SaveSignUp", "UserName", name, "Passward", "secret");
             Assert.Equal("/Home/Login", browser.LastPath);
+            browser.Post("/SignUp/SaveSignUp", "UserName", name, "Passward", "other");
+            Assert.Equal("/SignUp/SaveSignUp", browser.LastPath);
             Assert.Contains("href=\"/SignUp/SignUp\"", browser.Get("/Home/Login"));
 
             string page = browser.Post("/Home/LoginCheck", "UserName", name, "Passward", "secret");
@@ -57,12 +61,13 @@ namespace VELRORA.Tests
         public void PostingAnAdSavesItsPictureAndListsIt()
         {
             Assert.Contains("You must Login First", browser.Get("/Home/Addpost"));
+            string title = Browser.NewTitle();
+            Assert.Contains("You must Login First", browser.PostAd(title));
             browser.SignUpAndLogIn();
             Assert.Contains("multipart/form-data", browser.Get("/Home/Addpost"));
-            string title = Browser.NewTitle();
-            string page = browser.PostAd(title);
+            string page = browser.PostAd(title, fileName: "photos/pic.png");
             Assert.Contains(title, page);
-            string picture = Regex.Match(browser.Get("/"), "src=\"\\\\Files\\\\(\\d+pic.png)\"").Groups[1].Value;
+            string picture = Regex.Match(page, "src=\"\\\\Files\\\\(\\d+pic.png)\"").Groups[1].Value;
             Assert.Equal(new byte[] { 1, 2, 3 }, browser.Send("/Files/" + picture).Content.ReadAsByteArrayAsync().Result);
         }
 
@@ -86,6 +91,10 @@ namespace VELRORA.Tests
             string form = browser.Get("/Home/updateAd/" + id);
             string image = Regex.Match(form, "name=\"Image\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
             string uid = Regex.Match(form, "name=\"Uid\" type=\"hidden\" value=\"(\\d+)\"").Groups[1].Value;
+            var other = new Browser();
+            other.SignUpAndLogIn();
+            var fields = new Dictionary<string, string> { { "Id", id.ToString() }, { "Title", "Not their ad" } };
+            Assert.Equal(HttpStatusCode.NotFound, other.Send("/Home/updateAd/" + id, new FormUrlEncodedContent(fields)).StatusCode);
 
             string page = browser.Post("/Home/updateAd/" + id, "Id", id.ToString(), "Image", image, "Uid", uid,
                 "Category", "Phones", "Title", title + "-new", "Description", "Changed description", "Price", "99");
@@ -101,6 +110,9 @@ namespace VELRORA.Tests
             string title = browser.SignUpAndPostAd();
             int id = browser.AdId(title);
             Assert.Contains(title, browser.Get("/Home/Delete/" + id));
+            var other = new Browser();
+            other.SignUpAndLogIn();
+            Assert.Equal(HttpStatusCode.NotFound, other.Send("/Home/Delete/" + id, new StringContent("")).StatusCode);
             string page = browser.Post("/Home/Delete/" + id);
             Assert.Contains("My ads", page);
             Assert.DoesNotContain(title, page);
@@ -109,6 +121,7 @@ namespace VELRORA.Tests
         [Fact]
         public void BackShowsTheLoggedInUsersAds()
         {
+            Assert.Contains("You must Login First", browser.Post("/Home/Back"));
             string title = browser.SignUpAndPostAd();
             string page = browser.Post("/Home/Back");
             Assert.Contains(title, page);

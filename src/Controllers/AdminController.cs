@@ -29,7 +29,7 @@ namespace VELRORA.Controllers
             string passward = Request["Passward"];
             if (admin.checkUserName(name,passward))
             {
-
+                Session["AdminName"] = name;
                 return View("Index");
             }
             else
@@ -68,6 +68,11 @@ namespace VELRORA.Controllers
         [HttpPost]
         public ActionResult Delete(int id)
         {
+            if (Session["AdminName"] == null)
+            {
+                ViewBag.x = "You must Login First";
+                return View("Login");
+            }
 
             admin.deleteUser(id);
             return View("User", admin.getUsers());
@@ -77,6 +82,11 @@ namespace VELRORA.Controllers
         [ActionName("DeletePost")]
         public ActionResult DeletePost(int id)
         {
+            if (Session["AdminName"] == null)
+            {
+                ViewBag.x = "You must Login First";
+                return View("Login");
+            }
             admin.deletePost(id);
           
             return View("Posts", admin.showAds());

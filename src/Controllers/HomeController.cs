@@ -53,6 +53,11 @@ namespace VELRORA.Controllers
         [HttpPost]
         public ActionResult SaveAd(Ad d)
         {
+            if (Session["UserId"] == null)
+            {
+                ViewBag.x = "You must Login First";
+                return View("Login");
+            }
             
             if (d.Category == null)
             {
@@ -86,8 +91,8 @@ namespace VELRORA.Controllers
                     {
                         System.Web.HttpPostedFileBase file = Request.Files[i];
 
-                        imagePath ="\\Files\\"+currentId+file.FileName;
-                        file.SaveAs(Server.MapPath("~/Files/" + currentId + file.FileName));
+                        imagePath ="\\Files\\"+currentId+System.IO.Path.GetFileName(file.FileName);
+                        file.SaveAs(Server.MapPath("~/Files/" + currentId + System.IO.Path.GetFileName(file.FileName)));
                     }
                     int x = int.Parse(Session["UserId"].ToString());
                     d.Image = imagePath;
@@ -155,6 +160,7 @@ namespace VELRORA.Controllers
             string passward = Request["Passward"];
             if (admin.checkUserName(name,passward))
             {
+                Session["AdminName"] = name;
                 return RedirectToAction("Index", "Admin");
             }else if (u.checkUserName(name,passward))
             {
@@ -195,6 +201,12 @@ namespace VELRORA.Controllers
         [HttpPost]
         public ActionResult updateAd(Ad ad)
         {
+            Ad old = a.selectAd(ad.Id);
+            if (old == null || !Equals(old.Uid, Session["UserId"]))
+            {
+                return HttpNotFound();
+            }
+            ad.Uid = old.Uid;
             a.updatAd(ad);
 
             return View("AfterLoginIndex", a.getAdsOfAUser(int.Parse(Session["UserId"].ToString())));
@@ -215,7 +227,11 @@ namespace VELRORA.Controllers
         [HttpPost, ActionName("Delete")]
         public ActionResult DeleteConfirmed(int id)
         {
-            
+            Ad ad = a.getAd(id);
+            if (ad == null || !Equals(ad.Uid, Session["UserId"]))
+            {
+                return HttpNotFound();
+            }
 
             a.removeAd(id);
 
@@ -228,6 +244,11 @@ namespace VELRORA.Controllers
         [HttpPost]
         public ActionResult Back()
         {
+            if (Session["UserId"] == null)
+            {
+                ViewBag.x = "You must Login First";
+                return View("Login");
+            }
             return View("AfterLoginIndex", a.getAdsOfAUser(int.Parse(Session["UserId"].ToString())));
         }
 

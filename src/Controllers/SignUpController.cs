@@ -30,7 +30,7 @@ namespace VELRORA.Controllers
         {
             VELRORA.Models.Database1Entities1 d = new Models.Database1Entities1();
 
-            if (ModelState.IsValid)
+            if (ModelState.IsValid && !u.checkUserName(user.UserName))
             {
 
 

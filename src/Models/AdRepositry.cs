@@ -122,6 +122,10 @@ namespace VELRORA.Models
             Database1Entities1 d = new Database1Entities1();
 
             Ad ad = d.Ads.Find(id);
+            if (ad == null)
+            {
+                return;
+            }
 
             d.Ads.Remove(ad);
             d.SaveChanges();

@@ -36,6 +36,10 @@ namespace VELRORA.Models
             Database1Entities1 d = new Database1Entities1();
 
             User u = d.Users.Find(id);
+            if (u == null)
+            {
+                return;
+            }
 
             List<Ad> ads = u.Ads.ToList();
 
@@ -63,6 +67,10 @@ namespace VELRORA.Models
             Database1Entities1 d = new Database1Entities1();
 
             Ad ad = d.Ads.Find(id);
+            if (ad == null)
+            {
+                return;
+            }
 
             d.Ads.Remove(ad);
             d.SaveChanges();
