@@ -90,9 +90,10 @@ namespace VELRORA.Controllers
                     for (int i = 0; i < Request.Files.Count; i++)
                     {
                         System.Web.HttpPostedFileBase file = Request.Files[i];
+                        string fileName = System.IO.Path.GetFileName(file.FileName);
 
-                        imagePath ="\\Files\\"+currentId+System.IO.Path.GetFileName(file.FileName);
-                        file.SaveAs(Server.MapPath("~/Files/" + currentId + System.IO.Path.GetFileName(file.FileName)));
+                        imagePath ="\\Files\\"+currentId+fileName;
+                        file.SaveAs(Server.MapPath("~/Files/" + currentId + fileName));
                     }
                     int x = int.Parse(Session["UserId"].ToString());
                     d.Image = imagePath;
