@@ -11,9 +11,9 @@ namespace VELRORA.Controllers
 
 
         IAdmin admin;
-        public AdminController(IAdmin ad)
+        public AdminController(IAdmin admins)
         {
-            admin = ad;
+            admin = admins;
 
         }
 

@@ -20,13 +20,13 @@ namespace VELRORA.Controllers
       
 
        
-        public  HomeController(IAd e,IUser b,IAdmin ad)
+        public  HomeController(IAd ads,IUser users,IAdmin admins)
         {
            
 
-            a = e;
-            u = b;
-            admin = ad;
+            a = ads;
+            u = users;
+            admin = admins;
         }
 
         public ViewResult Index()

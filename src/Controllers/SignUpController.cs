@@ -13,12 +13,12 @@ namespace VELRORA.Controllers
         IAd a;
         IUser u;
 
-        public SignUpController(IAd e,IUser f)
+        public SignUpController(IAd ads,IUser users)
         {
 
 
-            a = e;
-            u = f;
+            a = ads;
+            u = users;
         }
         public ActionResult SignUp()
         {
