@@ -25,13 +25,13 @@ namespace VELRORA.Models
         }
 
 
-        public void saveAd(Ad d)
+        public void saveAd(Ad a)
         {
 
-            Database1Entities1 a = new Database1Entities1();
-            a.Ads.Add(d);
+            Database1Entities1 d = new Database1Entities1();
+            d.Ads.Add(a);
 
-            a.SaveChanges();
+            d.SaveChanges();
 
         }
 
