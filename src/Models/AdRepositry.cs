@@ -11,14 +11,14 @@ namespace VELRORA.Models
         {
 
             Database1Entities1 d = new Database1Entities1();
-            return ((from note in d.Ads select note).ToList());
+            return ((from ad in d.Ads select ad).ToList());
 
         }
 
         public List<Ad> getAdsOfAUser(int id)
         {
             Database1Entities1 d = new Database1Entities1();
-            var ads = (from note in d.Ads where note.Uid == id select note).ToList();
+            var ads = (from ad in d.Ads where ad.Uid == id select ad).ToList();
            
             return ads;
             
