@@ -95,9 +95,8 @@ namespace VELRORA.Controllers
                         imagePath ="\\Files\\"+currentId+fileName;
                         file.SaveAs(Server.MapPath("~/Files/" + currentId + fileName));
                     }
-                    int x = int.Parse(Session["UserId"].ToString());
                     d.Image = imagePath;
-                    d.Uid = x;
+                    d.Uid = int.Parse(Session["UserId"].ToString());
                     a.saveAd(d);
 
                     return View("AfterLoginIndex", a.getAdsOfAUser(int.Parse(Session["UserId"].ToString())));
@@ -167,15 +166,15 @@ namespace VELRORA.Controllers
             {
                
 
-              int x = 0;
+              int userId = 0;
                
                 Session["UserName"] = name;
-                x = u.getUserId(name);
-                Session["UserId"] = x;
+                userId = u.getUserId(name);
+                Session["UserId"] = userId;
 
                 
 
-                return View("AfterLoginIndex", a.getAdsOfAUser(x));
+                return View("AfterLoginIndex", a.getAdsOfAUser(userId));
                
                
 
